@@ -26,6 +26,9 @@ namespace Bravenia.Logic.BraveniaApp
             m_pProjectConverter = new Bravenia.Logic.ProjectManagement.ProjectConverter();
             m_pUndoRedo        = new UndoRedo();
 	    m_pMidFileManager  = new Bravenia.Logic.Convertor.MidFileManagerWrapper();
+            m_pASProxy         = new ASProxy.AuthoringServerProxy();
+            m_pDiscEditor      = new Bravenia.Logic.DiscEditor.DiscEditorManager();
+            m_pDiscExporter    = new Bravenia.Logic.DiscExportor.DiscExport();
 
 	    // コンポーネント初期化
             m_pDiscPreview = new Bravenia.Logic.DiscPreview.DiscPreview(m_pASProxy, m_pProjectConverter);
@@ -215,6 +218,12 @@ namespace Bravenia.Logic.BraveniaApp
                 }
             }
             return result;
+        }
+
+        //! @brief  実行中プログラムのフォルダ (末尾の区切りなし)
+        private string GetAppPath()
+        {
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
         }
 
         //! @brief   Dispose

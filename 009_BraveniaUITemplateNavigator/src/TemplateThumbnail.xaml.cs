@@ -8,7 +8,7 @@ using System.ComponentModel;
 using Bravenia.Logic.DiscEditor;
 using System.Text.RegularExpressions;
 using Bravenia.Model;
-using Bravenia.UI.ResourceLoad;
+using PbResource;
 using ASProxy;
 
 namespace Bravenia.UI.TemplateNavigator

@@ -1,0 +1,8 @@
+namespace PbAreas
+{
+    public enum ConditionControlStatus
+    {
+        Release,
+        Pressed
+    }
+}
