@@ -59,7 +59,6 @@ namespace Bravenia.Logic.ProjectManagement
             try
             {
                 m_xmlDocument = new XmlDocument();
-                m_xmlDocument.XmlResolver = null;
                 m_xmlDocument.Load(filePath);
             }
             catch (Exception)
