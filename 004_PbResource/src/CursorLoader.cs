@@ -29,6 +29,10 @@ namespace PbResource
             try
             {
                 Stream st = myAssembly.GetManifestResourceStream(resource);
+                if (st == null)
+                {
+                    return null;
+                }
                 Cursor c = new Cursor(st);
                 // The stream is closed as soon as the Cursor is built, so the Cursor must not read
                 // from it later.
@@ -44,7 +48,7 @@ namespace PbResource
 
         /// <summary>
         /// Copies the resource into a MemoryStream positioned at 0. The caller owns and disposes
-        /// it, and the resource stream is already closed.
+        /// it, and the resource stream is already closed. A name with no resource gives null.
         /// </summary>
         public Stream GetCursorStream(string fileName)
         {
@@ -53,6 +57,10 @@ namespace PbResource
             string resource = "PbResource.Cursor." + fileName;
 
             Stream st = myAssembly.GetManifestResourceStream(resource);
+            if (st == null)
+            {
+                return null;
+            }
             
             byte[] image_buffer = new byte[st.Length];
             st.Read(image_buffer,0,Convert.ToInt32(st.Length));

@@ -57,6 +57,10 @@ namespace PbResource
             {
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\Sony Corporation\PELVOVAN Movie Story\1.0\App");
                 object value = key != null ? key.GetValue("InstalledATRAC") : null;
+                if (key != null)
+                {
+                    key.Close();
+                }
                 if (value == null)
                 {
                     return true;

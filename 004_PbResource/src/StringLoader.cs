@@ -33,10 +33,10 @@ namespace PbResource
             try
             {
                 string Str = m_ResourceManager.GetString(param, m_CulInfo);
-                if (Str.Length > 0)
+                if (!string.IsNullOrEmpty(Str))
                 {
                     // Carriage returns are stripped, so "\r\n" in an entry becomes "\n". An empty
-                    // entry returns null.
+                    // or absent entry returns null.
                     return Str.Replace("\r", "");
                 }
             }
@@ -57,7 +57,7 @@ namespace PbResource
                 // Builds a new culture per call; the loader's own culture is untouched.
                 CultureInfo CulInfo = new CultureInfo(lang);
                 Str = m_ResourceManager.GetString(param, CulInfo);
-                if (Str.Length > 0)
+                if (!string.IsNullOrEmpty(Str))
                 {
                     return Str.Replace("\r", "");
                 }

@@ -575,8 +575,8 @@ namespace Bravenia.Logic.ProjectManagement
                                 if (mediaExifInfo != null)
                                 {
                                     mediaExifInfo.MapDatum = xmlReader.GetAttribute("mapDatum");
-                                    mediaExifInfo.Latitude = Convert.ToDouble(xmlReader.GetAttribute("latitude"));
-                                    mediaExifInfo.Longitude = Convert.ToDouble(xmlReader.GetAttribute("longitude"));
+                                    mediaExifInfo.Latitude = Convert.ToDouble(xmlReader.GetAttribute("latitude"), System.Globalization.CultureInfo.InvariantCulture);
+                                    mediaExifInfo.Longitude = Convert.ToDouble(xmlReader.GetAttribute("longitude"), System.Globalization.CultureInfo.InvariantCulture);
                                 }
                             }
                             else if (xmlReader.Name == "sceneList")

@@ -231,8 +231,7 @@ namespace Bravenia.UI.TemplateNavigator
                 _player.Volume = _currentVolume / 100;
                 if (_containAudio)
                 {
-                    // The music is restored to full volume, not to _currentVolume.
-                    PlayManager.ExcuteCommand(PlayCommand.Volume, 100);
+                    PlayManager.ExcuteCommand(PlayCommand.Volume, _currentVolume);
                 }
             }
         }
@@ -393,8 +392,9 @@ namespace Bravenia.UI.TemplateNavigator
                 }
 
                 DoubleAnimation backgroundAnimation = new DoubleAnimation(1, TimeSpan.FromMilliseconds(500));
-                // The player is paused only when the 500 ms fade back to the still ends and no
-                // Start has intervened; otherwise the Start that replaced it keeps playing.
+                // With a separate video, the player is paused only when the 500 ms fade back to the
+                // still ends and no Start has intervened; otherwise the Start that replaced it keeps
+                // playing.
                 backgroundAnimation.Completed += (d, e) =>
                 {
                     lock (_lockObject)
@@ -414,6 +414,12 @@ namespace Bravenia.UI.TemplateNavigator
                 if (_containVideo)
                 {
                     ImageBorder.BeginAnimation(UIElement.OpacityProperty, backgroundAnimation, HandoffBehavior.SnapshotAndReplace);
+                }
+                else
+                {
+                    // No fade runs without a separate video, so the player is paused at once.
+                    _player.Pause();
+                    _status = TemplateStatus.Stopped;
                 }
 
                 // The music source is released on each stop, so the next Start creates it again in
