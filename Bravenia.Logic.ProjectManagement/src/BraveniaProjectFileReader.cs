@@ -60,7 +60,7 @@ namespace Bravenia.Logic.ProjectManagement
                     for (index = 0; index < movieList.Count; index++)
                     {
 
-                        movie = (XmlNode)movieList[index];
+                        movie = movieList[index];
                         videoFullPath = this.GetAttributeValue(movie, "sourcePath");
 
                         DefaultOpenningMovie.Add(videoFullPath);
@@ -245,7 +245,7 @@ namespace Bravenia.Logic.ProjectManagement
                 AudioFile = new ArrayList();
                 for (j = 0; j < movieList.Count; j++)
                 {
-                    movie = (XmlNode)movieList[j];
+                    movie = movieList[j];
                     videoFullPath = this.GetAttributeValue(movie, "sourcePath");
                     // Only music files that exist are kept. Missing ones are reported as
                     // MUSIC_NOT_EXIST in the shared file list.
@@ -776,7 +776,7 @@ namespace Bravenia.Logic.ProjectManagement
                                             // The last four characters of the path are compared
                                             // with ".xml" case-insensitively. This assumes the
                                             // path has at least four characters.
-                                            strFileName = strFileName.Substring((strFileName.Length - 4));
+                                            strFileName = strFileName.Substring(strFileName.Length - 4);
                                             // An .xml path with no stored properties stops the
                                             // whole read with 7. The finally block still closes
                                             // the reader, but the missing-file list is not copied
@@ -1182,7 +1182,7 @@ namespace Bravenia.Logic.ProjectManagement
                         // 50 (100 / 2) here.
                         if (MediaFileList == null || MediaFileList.Count == 0)
                         {
-                            m_ProgressObj.NotifyProgressValue((100 / 2));
+                            m_ProgressObj.NotifyProgressValue(100 / 2);
                         }
                     }
                 }

@@ -247,8 +247,7 @@ namespace Bravenia.UI.TemplateNavigator
             _containVideo = !_imagePath.Equals(_moviePath, StringComparison.OrdinalIgnoreCase);
             if (_containVideo)
             {
-                string fileExtensions = VIDEO_FILE_EXTENSIONS;
-                Regex tempRegex = new Regex(fileExtensions);
+                Regex tempRegex = new Regex(VIDEO_FILE_EXTENSIONS);
                 if (tempRegex.IsMatch(_moviePath.ToLower()))
                 {
                     _containVideo = true;
@@ -262,8 +261,7 @@ namespace Bravenia.UI.TemplateNavigator
 
         private void CheckContainAudio()
         {
-            string fileExtensions = AUDIO_FILE_EXTENSIONS;
-            Regex tempRegex = new Regex(fileExtensions);
+            Regex tempRegex = new Regex(AUDIO_FILE_EXTENSIONS);
             // Music is started only for a recognised audio extension; otherwise _containAudio
             // keeps its last value and the music commands are skipped.
             if (tempRegex.IsMatch(_audioPath.ToLower()))

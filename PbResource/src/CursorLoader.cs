@@ -22,7 +22,7 @@ namespace PbResource
         /// <returns sname="System.Windows.Input.Cursor">The Cursor</returns>
         public Cursor GetSource(string fileName)
         {
-            Assembly myAssembly = Assembly.GetExecutingAssembly(); ;
+            Assembly myAssembly = Assembly.GetExecutingAssembly();
             //パス指定
             string resource = "PbResource.Cursor." + fileName;
 
@@ -52,7 +52,7 @@ namespace PbResource
         /// </summary>
         public Stream GetCursorStream(string fileName)
         {
-            Assembly myAssembly = Assembly.GetExecutingAssembly(); ;
+            Assembly myAssembly = Assembly.GetExecutingAssembly();
             //パス指定
             string resource = "PbResource.Cursor." + fileName;
 

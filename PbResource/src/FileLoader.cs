@@ -13,13 +13,12 @@ namespace PbResource
         /// </summary>
         internal StreamReader GetReadSource(string fileName)
         {
-            Assembly myAssembly = Assembly.GetExecutingAssembly(); ;
+            Assembly myAssembly = Assembly.GetExecutingAssembly();
             //パス指定
 
             try
             {
-                string resource = fileName;
-                Stream resourceStream = myAssembly.GetManifestResourceStream(resource);
+                Stream resourceStream = myAssembly.GetManifestResourceStream(fileName);
                 StreamReader readStream = new StreamReader(resourceStream);
                 return readStream;
             }
@@ -147,7 +146,7 @@ namespace PbResource
             }
             // Worked example: "vms.ja.chm" splits into three parts and yields "ja", while
             // "vms.chm" has only two and is skipped. Longer names still use the second part.
-            string[] str = (shortFileName).Split('.');
+            string[] str = shortFileName.Split('.');
             if (str == null || str.Length < 3)
             {
                 return null;
@@ -178,7 +177,7 @@ namespace PbResource
             }
             // Same split as CreatLanguageNode. The Lang attribute gets the second part, and the
             // text keeps the full path.
-            string[] str = (shortFileName).Split('.');
+            string[] str = shortFileName.Split('.');
             if (str == null || str.Length < 3)
             {
                 return null;

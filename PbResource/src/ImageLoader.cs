@@ -22,14 +22,12 @@ namespace PbResource
         public BitmapSource GetSource(string fileName)
         {
             System.Uri uri;
-            BitmapImage stream;
             try
             {
                 // fileName is appended as is, so it may carry a subfolder below Images in the
                 // PbResource assembly.
                 uri = new Uri(@"pack://Application:,,,/PbResource;component/Images/" + fileName, UriKind.RelativeOrAbsolute);
-                stream = new BitmapImage(uri);
-                return stream;
+                return new BitmapImage(uri);
             }
             catch (IOException)
             {
