@@ -429,7 +429,7 @@ namespace Bravenia.Logic.ProjectManagement
                 m_onlinePlayList = new ArrayList();
                 SimplePlayListInfo trayMediaPlayListInfo = null;
                 OnlinePlayList onlinePlayList = null;
-                string strGUID;
+                string strServiceId;
                 tagFileInfo missingfileinfo;
 
                 string unitType = null;
@@ -645,10 +645,10 @@ namespace Bravenia.Logic.ProjectManagement
                                     onlinePlayList = new OnlinePlayList();
                                     onlinePlayList.PlayListType = FileType.FILETYPE_PICASA;
                                     onlinePlayList.Name = xmlReader.GetAttribute("name");
-                                    strGUID = xmlReader.GetAttribute("serviceId");
+                                    strServiceId = xmlReader.GetAttribute("serviceId");
                                     // Convert.ToInt32 turns a missing serviceId into 0 and throws
                                     // on non-numeric text.
-                                    onlinePlayList.ServiceId = Convert.ToInt32(strGUID);
+                                    onlinePlayList.ServiceId = Convert.ToInt32(strServiceId);
                                     // ServiceType is 1 for the online album type checked here and
                                     // 0 for the other, set below.
                                     onlinePlayList.ServiceType = 1;
@@ -664,8 +664,8 @@ namespace Bravenia.Logic.ProjectManagement
                                     onlinePlayList = new OnlinePlayList();
                                     onlinePlayList.PlayListType = FileType.FILETYPE_MSNLIVE;
                                     onlinePlayList.Name = xmlReader.GetAttribute("name");
-                                    strGUID = xmlReader.GetAttribute("serviceId");
-                                    onlinePlayList.ServiceId = Convert.ToInt32(strGUID);
+                                    strServiceId = xmlReader.GetAttribute("serviceId");
+                                    onlinePlayList.ServiceId = Convert.ToInt32(strServiceId);
                                     onlinePlayList.ServiceType = 0;
                                     onlinePlayList.AlbumId = xmlReader.GetAttribute("albumId");
                                     m_onlinePlayList.Add(onlinePlayList);
@@ -970,12 +970,12 @@ namespace Bravenia.Logic.ProjectManagement
                             }
                             else if (xmlReader.Name == "menuInformation")
                             {
-                                String playerId = xmlReader.GetAttribute("themeId");
+                                String themeId = xmlReader.GetAttribute("themeId");
                                 String cateId = xmlReader.GetAttribute("categoryId");
                                 Int32 index = Convert.ToInt32(xmlReader.GetAttribute("themeIndex"));
                                 // Convert.ToBoolean returns false for a missing attribute, so a
                                 // menu without themeAspect is read as not wide.
-                                bool bFlag = Convert.ToBoolean(xmlReader.GetAttribute("themeAspect"));
+                                bool isWideMenu = Convert.ToBoolean(xmlReader.GetAttribute("themeAspect"));
                                 String path = xmlReader.GetAttribute("bgmPath");
                                 String fontName = xmlReader.GetAttribute("fontFaceName");
 
@@ -1009,9 +1009,9 @@ namespace Bravenia.Logic.ProjectManagement
                                 discModel.GetTemplateDetailSetting().SetMusicPath(path);
                                 discModel.GetTemplateDetailSetting().SetCurrentFont(fontName);
                                 discModel.GetDiscTemplate().SetCategoryID(cateId);
-                                discModel.GetDiscTemplate().SetTemplateID(playerId);
+                                discModel.GetDiscTemplate().SetTemplateID(themeId);
                                 discModel.GetDiscTemplate().SetTemplateIndex(index);
-                                discModel.GetDiscTemplate().SetWideMenu(bFlag);
+                                discModel.GetDiscTemplate().SetWideMenu(isWideMenu);
                             }
                             else if (xmlReader.Name == "backGroundMovieInformation")
                             {
@@ -1266,17 +1266,11 @@ namespace Bravenia.Logic.ProjectManagement
         /// <summary>
         /// The disposing flag is passed through unchanged to the base class.
         /// </summary>
-        protected override void Dispose(bool t)
+        protected override void Dispose(bool disposing)
         {
-            if (t)
+            if (disposing)
             {
-                try
-                {
-                }
-                finally
-                {
-                    base.Dispose(true);
-                }
+                base.Dispose(true);
             }
             else
             {

@@ -17,7 +17,7 @@ namespace Bravenia.UI.Play
 
             // Unboxing throws unless both bound values are doubles.
             double dSourceWidth = (double)values[0];
-            double dMaxWidth = (double)values[1];
+            double dMaxHeight = (double)values[1];
             double dHeight = 0;
             double dWidth = 0;
 
@@ -39,7 +39,7 @@ namespace Bravenia.UI.Play
 
                 // If the derived height fits within values[1], the source width is kept. Otherwise
                 // values[1] becomes the height and the width is scaled down to match.
-                if (dHeight <= dMaxWidth)
+                if (dHeight <= dMaxHeight)
                 {
                     if ("0" == param)
                     {
@@ -56,11 +56,11 @@ namespace Bravenia.UI.Play
                     {
                         // This is the inverse of the height step: a limit of 400 gives a width of
                         // 300 here, or 225 in the 16:9 branch.
-                        dWidth = dMaxWidth * 3 / 4;
+                        dWidth = dMaxHeight * 3 / 4;
                     }
                     else if (b16x9 == Ratio16x9)
                     {
-                        dWidth = dMaxWidth * 9 / 16;
+                        dWidth = dMaxHeight * 9 / 16;
                     }
                     if ("0" == param)
                     {
@@ -68,7 +68,7 @@ namespace Bravenia.UI.Play
                     }
                     else if ("1" == param)
                     {
-                        return dMaxWidth;
+                        return dMaxHeight;
                     }
                 }
             }

@@ -5,7 +5,7 @@ namespace PbResource
 {
     public class HelpFileLoader
     {
-        private const string FIlEPATH_XPATH = "PbHelpPath/FilePathList";
+        private const string FILEPATH_XPATH = "PbHelpPath/FilePathList";
         private const string HELP_FILE_DEFAULT = @"Help\vms.chm";
         private const string ATTRIBUTES_LANG = "Lang";
 
@@ -20,7 +20,7 @@ namespace PbResource
         public string GetHelpPath()
         {
             string culture = LanguageLoader.GetLanguageName();
-            XmlNode listNode = doc.SelectSingleNode(FIlEPATH_XPATH);
+            XmlNode listNode = doc.SelectSingleNode(FILEPATH_XPATH);
             foreach (XmlNode node in listNode)
             {
                 // The first prefix match in document order wins, so a Lang of "zh" would catch

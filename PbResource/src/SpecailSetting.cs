@@ -94,8 +94,8 @@ namespace PbResource
         {
             if (d is UIElement && DependencyProperty.UnsetValue != d.ReadLocalValue(IsAtracLogoProperty))
             {
-                bool desc = (bool)d.ReadLocalValue(IsAtracLogoProperty);
-                if (desc)
+                bool isAtracLogo = (bool)d.ReadLocalValue(IsAtracLogoProperty);
+                if (isAtracLogo)
                 {
                     UIElement Element = d as UIElement;
                     if (InstallAtrac)
