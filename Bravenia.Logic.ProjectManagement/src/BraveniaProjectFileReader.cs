@@ -381,13 +381,13 @@ namespace Bravenia.Logic.ProjectManagement
             // session data is cleared.
             if ((null == projectData) || (null == filePath))
             {
-                return 4;
+                return (int)PROJECT_ERROR.PROJECT_FILE_NOT_EXIST;
             }
             //获取工程文件路径是否是正确合法
             FileInfo fileInfo = new FileInfo(filePath);
             if (!fileInfo.Exists)
             {
-                return 4;
+                return (int)PROJECT_ERROR.PROJECT_FILE_NOT_EXIST;
             }
 
             // Clearing the old session is posted to the UI thread, and the wait blocks until a
@@ -783,7 +783,7 @@ namespace Bravenia.Logic.ProjectManagement
                                             // out and no tray or playlist is built.
                                             if (null == videoContent && string.Compare(strFileName, ".xml", true) == 0)
                                             {
-                                                return 7;
+                                                return (int)PROJECT_ERROR.PROJECT_PROPERTY_NOT_EXIST;
                                             }
                                         }
 
@@ -1255,7 +1255,7 @@ namespace Bravenia.Logic.ProjectManagement
                 while (value < m_fileList.Count);
             }
 
-            return 0;
+            return (int)PROJECT_ERROR.PROJECT_SUCCESS;
         }
 
         public override ArrayList GetVECData()
